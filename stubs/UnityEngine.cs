@@ -65,7 +65,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true, keep;
+        internal bool keep;
 
         public GameObject() : this("New Game Object")
         {
@@ -80,6 +80,8 @@ namespace UnityEngine
         }
 
         public Transform transform { get; internal set; }
+
+        public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy
         {

@@ -43,10 +43,11 @@ public static class Play
         Load(scene);
     }
 
+    /// <summary>Loads the scene at the end of a frame and steps the next, which starts its scripts.</summary>
     public static void Load(string scene)
     {
         SceneManager.LoadScene(scene);
-        Engine.Step(Engine.FrameTime);
+        Engine.Step(2 * Engine.FrameTime);
     }
 
     /// <summary>An object under the canvas, inactive ones too.</summary>
