@@ -90,7 +90,7 @@ public class GameSceneTests
     [Fact]
     public void GeniusChestGivesTwoDifferentPowersFromLevelElevenAndCollectTakesTwoStars()
     {
-        Play.Start("scene");
+        Play.Reset();
         PlayerPrefs.SetInt("IconsCurrentLevel", 11);
         PlayerPrefs.SetInt("GeniusStarCounter", 3);
         Play.Load("scene");

@@ -21,6 +21,12 @@ public static class Play
 
     public static void Start(string scene)
     {
+        Reset();
+        Load(scene);
+    }
+
+    public static void Reset()
+    {
         Application.dataPath = Path.Combine(Root, "Data");
         Application.persistentDataPath = Path.Combine(Root, "Save");
         Environment.SetEnvironmentVariable("STORAGE_BUCKET_FOLDER", Path.Combine(Root, "Bucket"));
@@ -40,7 +46,6 @@ public static class Play
         foreach (var field in statics)
             field.Key.SetValue(null, field.Value);
         Scenes.Register();
-        Load(scene);
     }
 
     /// <summary>Loads the scene at the end of a frame and steps the next, which starts its scripts.</summary>
