@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -64,6 +65,17 @@ public static class Play
     public static string Text(string path)
     {
         return Find(path).GetComponent<Text>().text;
+    }
+
+    /// <summary>Steps frames, letting real time pass for background work, until the condition holds.</summary>
+    public static void Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++)
+        {
+            Engine.Step(Engine.FrameTime);
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(condition());
     }
 
     public static void File(string path, string text = "")
