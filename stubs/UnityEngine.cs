@@ -108,6 +108,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         /// <summary>An active object with this name, or null.</summary>
         public static GameObject Find(string name)
         {
@@ -323,14 +328,15 @@ namespace UnityEngine
                 else if (c.frame < frame && (c.routine.Current is WaitForSeconds ? now >= c.resumeAt - FrameTime / 2 : !(c.routine.Current is WaitUntil w) || w.predicate()))
                     Resume(c);
             }
+            // A scene loads first, so a copy that destroys itself as it wakes there goes in this frame.
+            if (pendingScene != null)
+                LoadScene();
             while (pendingDestroy.Count > 0)
             {
                 Object o = pendingDestroy[0];
                 pendingDestroy.RemoveAt(0);
                 DestroyNow(o);
             }
-            if (pendingScene != null)
-                LoadScene();
         }
 
         private static void LoadScene()

@@ -2,7 +2,6 @@
 // component on the engine stand-in's frames. Not iTween's code; only the members the scripts call.
 using System;
 using System.Collections;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -57,7 +56,7 @@ public class iTween : MonoBehaviour
     {
         if (!(args[target] is GameObject g) || !(args[method] is string name))
             return;
-        foreach (Component c in g.components.ToArray())
+        foreach (Component c in g.GetComponents<Component>())
         {
             MethodInfo m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             ParameterInfo[] parameters = m?.GetParameters();
