@@ -3,6 +3,15 @@ using Xunit;
 
 public class GameSceneTests
 {
+    /// <summary>Opens the chapter-completed panel as the game does and lets its parts slide in.</summary>
+    private static ChapterCompleted OpenChapterPanel()
+    {
+        ChapterCompleted chapter = Play.Find("PanelChapterCompleted").GetComponent<ChapterCompleted>();
+        chapter.gameObject.SetActive(true);
+        Engine.Step(6);
+        return chapter;
+    }
+
     [Fact]
     public void ChapterCompletedCountsCrownsAndOffersTheChest()
     {
@@ -31,10 +40,7 @@ public class GameSceneTests
     {
         Play.Start("scene");
         PlayerPrefs.SetInt("Coins", 100);
-        ChapterCompleted chapter = Play.Find("PanelChapterCompleted").GetComponent<ChapterCompleted>();
-        chapter.gameObject.SetActive(true);
-        Engine.Step(6);
-
+        ChapterCompleted chapter = OpenChapterPanel();
         chapter.OpenGift();
         Engine.Step(5);
         Assert.Equal(300, PlayerPrefs.GetInt("Coins"));
@@ -52,10 +58,8 @@ public class GameSceneTests
     public void NoVideoOfferWithoutACachedRewardedVideo()
     {
         Play.Start("scene");
-        ChapterCompleted chapter = Play.Find("PanelChapterCompleted").GetComponent<ChapterCompleted>();
-        chapter.gameObject.SetActive(true);
-        Engine.Step(6);
         AdvertiseController.Instance.ShowAd(3);
+        ChapterCompleted chapter = OpenChapterPanel();
         chapter.OpenGift();
         Engine.Step(5);
         Assert.Equal("Tap Gift to get coin reward", Play.Text("PanelChapterCompleted/Scorepanel/Text"));
