@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float w;
 
         public static Quaternion identity
         {

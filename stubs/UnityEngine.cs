@@ -257,11 +257,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time
-        {
-            get { return (float)Engine.now; }
-        }
-
         public static float deltaTime
         {
             get { return Engine.FrameTime; }
