@@ -61,8 +61,13 @@ public static class Program
             Console.WriteLine("Unknown object: " + path);
             return;
         }
-        object target = found == null ? null : new object[] { found.gameObject }.Concat(found.gameObject.GetComponents<Component>()).FirstOrDefault(o => Method(o.GetType(), BindingFlags.Instance, method, arguments.Length) != null);
-        MethodInfo call = found == null ? Method(scriptClass, BindingFlags.Static, method, arguments.Length) : target == null ? null : Method(target.GetType(), BindingFlags.Instance, method, arguments.Length);
+        object target = null;
+        MethodInfo call = found == null ? Method(scriptClass, BindingFlags.Static, method, arguments.Length) : null;
+        foreach (object candidate in found == null ? new object[0] : new object[] { found.gameObject }.Concat(found.gameObject.GetComponents<Component>()))
+        {
+            if (call == null && (call = Method(candidate.GetType(), BindingFlags.Instance, method, arguments.Length)) != null)
+                target = candidate;
+        }
         if (call == null)
         {
             Console.WriteLine("Unknown method: " + path + " " + method);

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static readonly string[] Packs = { "INTRO", "EMOJIS", "Icons", "PICTOGRAMS", "PICTURES", "CHRISTMAS", "ANIMALS" };
+    private static readonly string[] Packs = { "INTRO", "EMOJIS", "Icons", "PICTOGRAMS", "PICTURES", "CHRISTMAS", "ANIMALS" };
 
     private static bool registered;
 
