@@ -89,8 +89,7 @@ public static class Scenes
             pageRects[i].anchoredPosition = new Vector2(1080 * i, 0);
         }
         pages.GetComponent<RectTransform>().anchoredPosition = new Vector2(-2160, 0);
-        Set(pages.gameObject.AddComponent<HorizontalScrollSnap>(), "Tabs", tabs, "Pages", pageRects);
-        Set(tabs, "HorizontalScroller", pages.GetComponent<HorizontalScrollSnap>(), "TabIconsRect", icons, "TabsLayout", layouts, "TabNames", names,
+        Set(tabs, "HorizontalScroller", Set(pages.gameObject.AddComponent<HorizontalScrollSnap>(), "Tabs", tabs, "Pages", pageRects), "TabIconsRect", icons, "TabsLayout", layouts, "TabNames", names,
             "BackgroundRectParent", backgroundParent.GetComponent<RectTransform>(), "SelectedBackgroundRect", Add(backgroundParent, "SelectedBackground").GetComponent<RectTransform>());
     }
 
