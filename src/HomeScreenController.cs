@@ -12,9 +12,13 @@ public class HomeScreenController : MonoBehaviour
 
     public Transform PanelNoMoreLevels, PanelBuyLife, PanelDownload, PanelDownloading;
 
+    /// <summary>
+    /// Finds the panels and takes the saved lives; a first start has full lives.
+    /// </summary>
     private void Awake()
     {
         Instance = this;
+        ConstVariables.Lifes = PlayerPrefs.GetInt("GlobleLifes", ConstVariables.CapOfLife);
         Transform Canvas = GameObject.Find("Canvas").transform;
         PanelNoMoreLevels = Canvas.Find("PanelNoMoreLevels");
         PanelBuyLife = Canvas.Find("PanelBuyLife");

@@ -5,11 +5,16 @@ using Xunit;
 public class LivesTests
 {
     [Fact]
-    public void AddLifeCapsRestoreFillsSpendStampsAndStopsAtZero()
+    public void HomeTakesSavedOrFullLivesAddLifeCapsRestoreFillsSpendStampsAndStopsAtZero()
     {
         Play.Start("home");
+        Assert.Equal(ConstVariables.CapOfLife, ConstVariables.Lifes);
+        Play.Reset();
+        PlayerPrefs.SetInt("GlobleLifes", 7);
+        Play.Load("home");
+        Assert.Equal(7, ConstVariables.Lifes);
+
         ConstVariables.AddLife(18);
-        ConstVariables.AddLife(5);
         Assert.Equal(ConstVariables.CapOfLife, PlayerPrefs.GetInt("GlobleLifes"));
 
         DateTime before = DateTime.Now;

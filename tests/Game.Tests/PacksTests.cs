@@ -63,7 +63,6 @@ public class PacksTests
     public void PlayWithLivesLoadsTheGameAndCountsEachPackOnce()
     {
         StartHome();
-        ConstVariables.Lifes = 1;
         StringWriter log = new StringWriter();
         System.Console.SetOut(log);
         Pack("INTRO").ButtonPlay();
@@ -83,6 +82,7 @@ public class PacksTests
     public void PlayWithoutLivesOffersLivesAndAClearedPackHasNoMoreLevels()
     {
         StartHome();
+        ConstVariables.Lifes = 0;
         Pack("INTRO").ButtonPlay();
         Assert.True(Play.Find("PanelBuyLife").gameObject.activeSelf);
         Assert.Equal("LIFES", Play.Text("PanelBuyLife/Panel/Title"));
