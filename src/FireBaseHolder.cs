@@ -88,7 +88,7 @@ public class FireBaseHolder : MonoBehaviour
         //If download is failed
         if (task.IsFaulted || task.IsCanceled)
         {
-            Debug.Log(task.Exception.ToString());
+            Debug.Log(task.Exception); // null when the task was cancelled
             HomeScreenObject.DownloadFailed();
         }
         else
@@ -104,7 +104,7 @@ public class FireBaseHolder : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(URL))
         {
-            WWW W = new WWW(URL);
+            using WWW W = new WWW(URL); // freed when this block ends
             #region
             while (!W.isDone)
             {
@@ -160,7 +160,7 @@ public class FireBaseHolder : MonoBehaviour
         //If download is failed
         if (task.IsFaulted || task.IsCanceled)
         {
-            Debug.Log(task.Exception.ToString());
+            Debug.Log(task.Exception); // null when the task was cancelled
             ReturnObject.DownloadFailed();
         }
         else
@@ -176,7 +176,7 @@ public class FireBaseHolder : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(URL))
         {
-            WWW W = new WWW(URL);
+            using WWW W = new WWW(URL); // freed when this block ends
             #region
             while (!W.isDone)
             {

@@ -6,11 +6,11 @@ public static class MyExtensions
 {
     /// <summary>
     /// IndexOf finds the first match, so with duplicates this is true only if the first occurrence
-    /// is last; an empty list never matches since -1 != -1 fails... Count-1 is -1.
+    /// is last; an empty list never matches.
     /// </summary>
     public static bool IsLast<T>(this List<T> list, T item)
     {
-        return list.IndexOf(item) == list.Count - 1;
+        return list.Count > 0 && list.IndexOf(item) == list.Count - 1;
     }
     
     /// <summary>

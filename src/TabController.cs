@@ -74,8 +74,9 @@ public class TabController : MonoBehaviour
 	//Called when a tab is clicked
 	public void OnTabClicked (int Index)
 	{
-		// Without this guard, clicking the current tab would still slide the scroller.
-		if(SelectedTabIndex == Index) //If it's the current tab, avoid problems and do nothing
+		// Without this guard, clicking the current tab, or any tab while TransferTab drops clicks,
+		// would still slide the scroller.
+		if(SelectedTabIndex == Index || TransferingTab) //If it's the current tab or still transfering, avoid problems and do nothing
 			return;
 
 		TransferTab(Index, 0.2f);

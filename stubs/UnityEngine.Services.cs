@@ -97,7 +97,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a file URL in the background.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private readonly Task<byte[]> read;
 
@@ -124,6 +124,11 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return read.IsCompletedSuccessfully ? read.Result : new byte[0]; }
+        }
+
+        /// <summary>Nothing native to free: the read is managed memory, left to the collector.</summary>
+        public void Dispose()
+        {
         }
     }
 
