@@ -45,9 +45,9 @@ public class AdvertiseController : MonoBehaviour
         else
         {
             // A second copy arriving with a later scene destroys itself so only the first survives
-            // across scene loads, and does not start the ad service again.
+            // across scene loads; AdManager.Init still runs on this path before the destroy takes
+            // effect.
             Destroy(this.gameObject);
-            return;
         }
         AdManager.Init();
     }

@@ -32,7 +32,8 @@ public class AdsTests
     [Fact]
     public void RewardedVideoInPlayAddsFifteenCoinsAndShowsThePopup()
     {
-        Play.Start("scene");
+        Play.Start("home");
+        Play.Load("scene");
         Assert.True(Play.Find("ButtonWatchVideo").gameObject.activeSelf);
         AdvertiseController.Instance.ShowAd(3);
         Assert.Equal(15, PlayerPrefs.GetInt("Coins"));
