@@ -238,7 +238,7 @@ public class ChapterCompleted : MonoBehaviour {
         if(PlayerPrefs.GetInt("BossCrownChestCounter") >= (GameController.obj.IsBossLevelType2 ? ConstVariables.NumberOfCrownPerChestForBossType2 : ConstVariables.NumberOfCrownPerChest))
         {
             transform.Find("CrownChestPanel/ButtonOpen").gameObject.SetActive(true);
-            SoundController.Instance.PlaySound(__s.wheel);
+            SoundController.Instance.PlaySound((int)Sounds.Wheel);
         }
     }
 

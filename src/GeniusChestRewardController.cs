@@ -29,7 +29,7 @@ public class GeniusChestRewardController : MonoBehaviour
     }
     IEnumerator OpenGeniusChest()
     {
-        SoundController.Instance.PlaySound(19);
+        SoundController.Instance.PlaySound((int)Sounds.BonusReward);
         yield return new WaitForSeconds(0.5f);
 
         // Picks one entry uniformly from the coin table; int Random.Range excludes the upper

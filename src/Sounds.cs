@@ -3,10 +3,6 @@
 /// </summary>
 public enum Sounds
 {
-    BonusReward = 19
-}
-
-public static class __s
-{
-    public const int wheel = 20;
+    BonusReward = 19,
+    Wheel = 20
 }

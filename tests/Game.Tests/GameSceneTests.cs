@@ -121,14 +121,14 @@ public class GameSceneTests
     {
         Play.Start("scene");
         Assert.Equal(0f, GameObject.Find("BackgroundMusic").GetComponent<AudioSource>().volume);
-        SoundController.Instance.PlaySound(19);
+        SoundController.Instance.PlaySound((int)Sounds.BonusReward);
         Assert.Null(GameObject.Find("New Game Object"));
 
         PlayerPrefs.SetInt("Music", 1);
         PlayerPrefs.SetInt("Sound", 1);
         Play.Load("scene");
         Assert.Equal(0.1f, GameObject.Find("BackgroundMusic").GetComponent<AudioSource>().volume);
-        SoundController.Instance.PlaySound(19);
+        SoundController.Instance.PlaySound((int)Sounds.BonusReward);
         Assert.Equal(0.5f, GameObject.Find("New Game Object").GetComponent<AudioSource>().volume);
         Engine.Step(5.1f);
         Assert.Null(GameObject.Find("New Game Object"));
