@@ -161,7 +161,7 @@ public class AdvertiseController : MonoBehaviour
                 else
                 {
                     // A valid reward in normal play adds 15 coins, e.g. 120 becomes 135.
-                    PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 15);
+                    PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + ConstVariables.FreeRewardedVideoCoins);
                     PlayerPrefs.Save();
                 }
             }

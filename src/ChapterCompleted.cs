@@ -41,11 +41,11 @@ public class ChapterCompleted : MonoBehaviour {
         // BossReward is set before CoinsIncrement starts because that coroutine reads it to pace
         // the count.
         GameController.obj.BossReward = 200;
-        int Coins = 5;
+        int Coins = ConstVariables.CoinsToInstantiateOnChapterCompleted;
         Vector3 Pos = GetComponent<RectTransform>().anchoredPosition;
         // Five coins 0.2 s apart; alpha drops by 0.2 each step, so the image is faded out after
         // the fifth coin.
-        float WaitTime = 1.0f / Coins;
+        float WaitTime = ConstVariables.TotalTimeToInstantiateCoinsInChapterCompleted / Coins;
         float AlphaCut = 1.0f / Coins;
         float ActualAlpha = 1.0f;
 
@@ -113,9 +113,9 @@ public class ChapterCompleted : MonoBehaviour {
     IEnumerator CreateCoins(int mul)
     {
         GameController.obj.BossReward = 200 * mul;
-        int Coins = 5;
+        int Coins = ConstVariables.CoinsToInstantiateOnChapterCompleted;
         Vector3 Pos = GetComponent<RectTransform>().anchoredPosition;
-        float WaitTime = 1.0f / Coins;
+        float WaitTime = ConstVariables.TotalTimeToInstantiateCoinsInChapterCompleted / Coins;
         float AlphaCut = 1.0f / Coins;
         float ActualAlpha = 1.0f;
 

@@ -134,9 +134,9 @@ public class CrownChestRewardController : MonoBehaviour
         AvailablePowers.Add(0);
         // Frozen unlocks at level 11 and reverse at level 16, so the list has one to three
         // entries.
-        if (GameController.obj.CurrentLevel >= 11)
+        if (GameController.obj.CurrentLevel >= ConstVariables.FreezePowerUnlockLevel)
             AvailablePowers.Add(1);
-        if (GameController.obj.CurrentLevel >= 16)
+        if (GameController.obj.CurrentLevel >= ConstVariables.ReversePowerUnlockLevel)
             AvailablePowers.Add(2);
 
         return AvailablePowers;
@@ -162,13 +162,12 @@ public class CrownChestRewardController : MonoBehaviour
 
     public void INPUT_CollectCrownChestReward()
     {
-        // Spends 50 crowns from the counter; both branches of the type check use 50, e.g. 73
-        // leaves 23.
-        PlayerPrefs.SetInt("BossCrownChestCounter", PlayerPrefs.GetInt("BossCrownChestCounter") - (GameController.obj.IsBossLevelType2 ? 50 : 50));
+        // Spends one chest's crowns from the counter, 50 for either boss type, e.g. 73 leaves 23.
+        PlayerPrefs.SetInt("BossCrownChestCounter", PlayerPrefs.GetInt("BossCrownChestCounter") - (GameController.obj.IsBossLevelType2 ? ConstVariables.NumberOfCrownPerChestForBossType2 : ConstVariables.NumberOfCrownPerChest));
         PlayerPrefs.Save();
-        GameObject.Find("Canvas").transform.Find("PanelChapterCompleted/CrownChestPanel/Counter").GetComponent<Text>().text=string.Format("{0}/{1}",PlayerPrefs.GetInt("BossCrownChestCounter"), (GameController.obj.IsBossLevelType2 ? 50 : 50));
+        GameObject.Find("Canvas").transform.Find("PanelChapterCompleted/CrownChestPanel/Counter").GetComponent<Text>().text=string.Format("{0}/{1}",PlayerPrefs.GetInt("BossCrownChestCounter"), (GameController.obj.IsBossLevelType2 ? ConstVariables.NumberOfCrownPerChestForBossType2 : ConstVariables.NumberOfCrownPerChest));
         // The chest can be opened again only while 50 or more crowns remain.
-        GameObject.Find("Canvas").transform.Find("PanelChapterCompleted/CrownChestPanel/ButtonOpen").gameObject.SetActive((PlayerPrefs.GetInt("BossCrownChestCounter")>=(GameController.obj.IsBossLevelType2 ? 50 : 50)));        
+        GameObject.Find("Canvas").transform.Find("PanelChapterCompleted/CrownChestPanel/ButtonOpen").gameObject.SetActive((PlayerPrefs.GetInt("BossCrownChestCounter")>=(GameController.obj.IsBossLevelType2 ? ConstVariables.NumberOfCrownPerChestForBossType2 : ConstVariables.NumberOfCrownPerChest)));        
         gameObject.SetActive(false);
     }
     #endregion

@@ -135,9 +135,9 @@ public class GeniusChestRewardController : MonoBehaviour
         ReturnList.Add(0);
 
         // Frozen unlocks at level 11 and Reverse at 16, e.g. level 12 yields {0, 1}.
-        if (GameController.obj.CurrentLevel >= 11)
+        if (GameController.obj.CurrentLevel >= ConstVariables.FreezePowerUnlockLevel)
             ReturnList.Add(1);
-        if (GameController.obj.CurrentLevel >= 16)
+        if (GameController.obj.CurrentLevel >= ConstVariables.ReversePowerUnlockLevel)
             ReturnList.Add(2);
 
         return ReturnList;
@@ -165,12 +165,12 @@ public class GeniusChestRewardController : MonoBehaviour
     {
         // The chest costs two stars; the counter shows progress toward the next chest, e.g. 3
         // becomes 1 and reads "1/2".
-        PlayerPrefs.SetInt("GeniusStarCounter", PlayerPrefs.GetInt("GeniusStarCounter") - 2);
+        PlayerPrefs.SetInt("GeniusStarCounter", PlayerPrefs.GetInt("GeniusStarCounter") - ConstVariables.NumberOfStarPerChest);
         PlayerPrefs.Save();
 
-        GameObject.Find("Canvas").transform.Find("PanelLevelCompleted/Image/GeniusChestPanel/Counter").GetComponent<UnityEngine.UI.Text>().text = string.Format("{0}/{1}", PlayerPrefs.GetInt("GeniusStarCounter"), 2);
+        GameObject.Find("Canvas").transform.Find("PanelLevelCompleted/Image/GeniusChestPanel/Counter").GetComponent<UnityEngine.UI.Text>().text = string.Format("{0}/{1}", PlayerPrefs.GetInt("GeniusStarCounter"), ConstVariables.NumberOfStarPerChest);
         // The open button stays visible only while another chest is already affordable.
-        GameObject.Find("Canvas").transform.Find("PanelLevelCompleted/Image/GeniusChestPanel/ButtonOpen").gameObject.SetActive(PlayerPrefs.GetInt("GeniusStarCounter") >= 2);
+        GameObject.Find("Canvas").transform.Find("PanelLevelCompleted/Image/GeniusChestPanel/ButtonOpen").gameObject.SetActive(PlayerPrefs.GetInt("GeniusStarCounter") >= ConstVariables.NumberOfStarPerChest);
 
         this.gameObject.SetActive(false);
     }

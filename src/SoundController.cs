@@ -17,7 +17,7 @@ public class SoundController : MonoBehaviour
         // mutes it, so playback keeps running at volume 0.
         AudioSource AS = new GameObject().AddComponent<AudioSource>();
         AS.gameObject.name = "BackgroundMusic";
-        AS.volume = 0.1f;
+        AS.volume = ConstVariables.BackgroundMusicVolume;
         AS.clip = BackgroundMusic;
         AS.loop = true;
         AS.Play();
