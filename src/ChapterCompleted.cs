@@ -79,14 +79,14 @@ public class ChapterCompleted : MonoBehaviour {
 
         yield return new WaitForSeconds(0.5f);
         print(transform.Find("Scorepanel/Text").GetComponent<Text>().text);
-        print("Tap Gift to get coin reward");
-        // The text keeps the exact string set in ShowChapterCompleted only until the offer below
+        print(LanguageTexts.PanelChapterCompleted_Scorepanel_Text);
+        // The text keeps the string set in ShowChapterCompleted only until the offer below
         // replaces it, so the video is offered at most once per showing, and only when ad 3 is
         // cached.
-        if (transform.Find("Scorepanel/Text").GetComponent<Text>().text == "Tap Gift to get coin reward" && AdvertiseController.Instance.IsCached(3))
+        if (transform.Find("Scorepanel/Text").GetComponent<Text>().text == LanguageTexts.PanelChapterCompleted_Scorepanel_Text && AdvertiseController.Instance.IsCached(3))
         {
             yield return new WaitForSeconds(1f);
-            transform.Find("Scorepanel/Text").GetComponent<Text>().text = string.Format("Watch video to {0}x coins", 2);
+            transform.Find("Scorepanel/Text").GetComponent<Text>().text = string.Format(LanguageTexts.PanelChapterCompleted_Scorepanel_Text_2, ConstVariables.CoinMultiplierOnBossLevelCompleted);
             transform.Find("Scorepanel/Text").gameObject.SetActive(true);
             transform.Find("ButtonGetFreeCoin").gameObject.SetActive(true);
         }
@@ -160,13 +160,12 @@ public class ChapterCompleted : MonoBehaviour {
         if (CountMissed > 0)
         {
             // The cost is per word: 3 missed words at CoinCostPerMissedWord 2 show 6 coins.
-            transform.Find("ButtonShowMissedWords/Text").GetComponent<Text>().text = string.Format("Show {0} missed words for {1} coins", CountMissed, CountMissed * ConstVariables.CoinCostPerMissedWord);
+            transform.Find("ButtonShowMissedWords/Text").GetComponent<Text>().text = string.Format(ConstVariables.ChapterCompleteShowMissedWordButtonText, CountMissed, CountMissed * ConstVariables.CoinCostPerMissedWord);
             transform.Find("ButtonShowMissedWords").gameObject.SetActive(true);
         }
         else transform.Find("ButtonShowMissedWords").gameObject.SetActive(false);
-        // CreateCoins compares against this exact string to decide on the video offer, so the two
-        // must stay identical.
-        transform.Find("Scorepanel/Text").GetComponent<Text>().text = "Tap Gift to get coin reward";
+        // CreateCoins compares against this text to decide on the video offer.
+        transform.Find("Scorepanel/Text").GetComponent<Text>().text = LanguageTexts.PanelChapterCompleted_Scorepanel_Text;
 
         // The rects are cached before StartAnimation because the tweens' update callbacks write
         // through these fields.

@@ -80,7 +80,7 @@ public class PackButton : MonoBehaviour
         SoundController.Instance.PlaySound(0);
         if (PlayerPrefs.GetInt(PackName + "CurrentLevel") > NumberOfLevels)
         {
-            HomeScreenController.Instance.PanelNoMoreLevels.Find("Panel/Text").GetComponent<Text>().text = "No More Levels\nleft, Please\ncheck for update";
+            HomeScreenController.Instance.PanelNoMoreLevels.Find("Panel/Text").GetComponent<Text>().text = LanguageTexts.PanelNoMoreLevels_Panel_Text;
             HomeScreenController.Instance.PanelNoMoreLevels.gameObject.SetActive(true);
         }
         else if (ConstVariables.Lifes > 0)
@@ -98,7 +98,7 @@ public class PackButton : MonoBehaviour
         }
         else
         {
-            HomeScreenController.Instance.PanelBuyLife.Find("Panel/Title").GetComponent<Text>().text = "LIFES";
+            HomeScreenController.Instance.PanelBuyLife.Find("Panel/Title").GetComponent<Text>().text = LanguageTexts.PanelBuyLife_Panel_Title;
             HomeScreenController.Instance.PanelBuyLife.gameObject.SetActive(true);
         }
     }
@@ -113,10 +113,10 @@ public class PackButton : MonoBehaviour
         FireBaseHolder.instance.Packname = PackName;
         FireBaseHolder.instance.ReturnObject = this;
         FireBaseHolder.instance.HomeScreenObject = null;
-        HomeScreenController.Instance.PanelDownload.Find("Panel/Title").GetComponent<Text>().text = "Download";
-        HomeScreenController.Instance.PanelDownload.Find("Panel/Detail").GetComponent<Text>().text = "Downloaded pics will be cleared once you clear a Level";
+        HomeScreenController.Instance.PanelDownload.Find("Panel/Title").GetComponent<Text>().text = LanguageTexts.PanelDownloadPack_Panel_Title;
+        HomeScreenController.Instance.PanelDownload.Find("Panel/Detail").GetComponent<Text>().text = LanguageTexts.PanelDownloadPack_Panel_Detail;
         print(DisplayName);
-        HomeScreenController.Instance.PanelDownload.Find("Panel/Description").GetComponent<Text>().text = string.Format("Download {0} Pack", DisplayName);
+        HomeScreenController.Instance.PanelDownload.Find("Panel/Description").GetComponent<Text>().text = string.Format(LanguageTexts.PanelDownloadPack_Panel_Description, DisplayName);
         HomeScreenController.Instance.PanelDownload.gameObject.SetActive(true);
     }
 
