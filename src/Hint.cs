@@ -25,7 +25,7 @@ public class Hint : MonoBehaviour
         {
             // Each slot is a copy of the HintObject template parented under this transform. The
             // scale is reset so the UI parent does not distort it.
-            GameObject g = Instantiate(HintObject, transform) as GameObject;
+            GameObject g = Instantiate(HintObject, transform);
             g.transform.localScale = Vector3.one;
             Hints[i] = g.GetComponent<RectTransform>();
             g.SetActive(true);
