@@ -30,13 +30,13 @@ public class CrownChestRewardController : MonoBehaviour
         // Hiding the open button first keeps a second tap from starting a second reward run.
         transform.Find("ButtonOpen").gameObject.SetActive(false);
 
-        StartCoroutine(OpenGeniusChest());        
+        StartCoroutine(OpenCrownChest());        
     }
     #endregion
 
     #region HELPER_METHODS
 
-    private IEnumerator OpenGeniusChest()
+    private IEnumerator OpenCrownChest()
     {
         SoundController.Instance.PlaySound((int)Sounds.BonusReward);
         // Each wait lets the previous animation finish before the next reward appears.
